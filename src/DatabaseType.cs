@@ -1,0 +1,7 @@
+namespace VelraTro.DataAccess
+{
+    public enum DatabaseType
+    {
+        MySql
+    }
+}

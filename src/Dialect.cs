@@ -1,0 +1,7 @@
+namespace VelraTro.DataAccess.Dapper
+{
+    public enum Dialect
+    {
+        MySQL
+    }
+}
