@@ -10,9 +10,6 @@ namespace VelraTro.DataAccess
     {
         public DatabaseAttribute(DatabaseType databaseType)
         {
-            DatabaseType = databaseType;
         }
-
-        public DatabaseType DatabaseType { get; }
     }
 }
