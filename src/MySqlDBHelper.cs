@@ -37,7 +37,7 @@ namespace VelraTro.DataAccess.MySql
             if (connrctionSettings == null || string.IsNullOrWhiteSpace(connrctionSettings.ConnectionString)) throw new ConnectionException("未设置 SQL Server 数据库连接字符串");
             // Records settings once per name and provider pair, compared case-insensitively, so
             // repeated connections add no duplicates.
-            if (!this.Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connrctionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connrctionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) this.Context.CurrentConnectionStringSettings.Add(connrctionSettings);
+            if (this.Context != null && !this.Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connrctionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connrctionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) this.Context.CurrentConnectionStringSettings.Add(connrctionSettings);
 
             // 注册 Dapper 数据类型处理器
             global::Dapper.SqlMapper.AddTypeHandler(typeof(string), new StringGuidHandler());

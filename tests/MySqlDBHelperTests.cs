@@ -42,6 +42,18 @@ namespace VelraTro.DataAccess.MySql.Tests
         }
 
         [Fact]
+        public void Connect_WithNullContext_UsesTheDefaultConnection()
+        {
+            var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            var settings = config.ConnectionStrings.ConnectionStrings;
+            void Save() { config.Save(); ConfigurationManager.RefreshSection("connectionStrings"); }
+            settings.Add(new("defaultConnection", ConnectionString));
+            Save();
+            try { Assert.Equal(1, new MySqlDBHelper(NullLogger<MySqlDBHelper>.Instance, null, new ServiceCollection().BuildServiceProvider()).Query<int>("SELECT 1").Single()); }
+            finally { settings.Remove("defaultConnection"); Save(); }
+        }
+
+        [Fact]
         public void Connect_WithBlankFactorySettingsAndNoDefault_Throws() =>
             Assert.Throws<ConnectionException>(() => Helper(new DataAccessContext { Factory = new Factory(" ") }).Execute("SELECT 1"));
 
