@@ -28,16 +28,16 @@ namespace VelraTro.DataAccess.MySql
 
         protected override IDbConnection CreateConnection()
         {
-            var connrctionSettings = default(System.Configuration.ConnectionStringSettings);
+            var connectionSettings = default(System.Configuration.ConnectionStringSettings);
             // Factory settings are tried first; the configured default is only used when those are
             // missing or blank.
-            if (Context != null && Context.Factory != null) connrctionSettings = Context.Factory.GetConnection(providerName, Context.Access);
-            if (connrctionSettings == null || string.IsNullOrWhiteSpace(connrctionSettings.ConnectionString)) connrctionSettings = ConfigHelper.GetConnection("defaultConnection");
+            if (Context != null && Context.Factory != null) connectionSettings = Context.Factory.GetConnection(providerName, Context.Access);
+            if (connectionSettings == null || string.IsNullOrWhiteSpace(connectionSettings.ConnectionString)) connectionSettings = ConfigHelper.GetConnection("defaultConnection");
             // Reached only when neither source yields a non-blank connection string.
-            if (connrctionSettings == null || string.IsNullOrWhiteSpace(connrctionSettings.ConnectionString)) throw new ConnectionException("未设置 SQL Server 数据库连接字符串");
+            if (connectionSettings == null || string.IsNullOrWhiteSpace(connectionSettings.ConnectionString)) throw new ConnectionException("未设置 SQL Server 数据库连接字符串");
             // Records settings once per name and provider pair, compared case-insensitively, so
             // repeated connections add no duplicates.
-            if (this.Context != null && !this.Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connrctionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connrctionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) this.Context.CurrentConnectionStringSettings.Add(connrctionSettings);
+            if (this.Context != null && !this.Context.CurrentConnectionStringSettings.Any(cs => cs.Name.Equals(connectionSettings.Name, StringComparison.OrdinalIgnoreCase) && cs.ProviderName.Equals(connectionSettings.ProviderName, StringComparison.OrdinalIgnoreCase))) this.Context.CurrentConnectionStringSettings.Add(connectionSettings);
 
             // 注册 Dapper 数据类型处理器
             global::Dapper.SqlMapper.AddTypeHandler(typeof(string), new StringGuidHandler());
@@ -48,7 +48,7 @@ namespace VelraTro.DataAccess.MySql
             global::Dapper.SqlMapper.AddTypeHandler(new PointHandler());
 
             // The field keeps the most recent connection; each call replaces it.
-            _connection = new MySqlConnection(connrctionSettings.ConnectionString);
+            _connection = new MySqlConnection(connectionSettings.ConnectionString);
             return _connection;
         }
     }
